@@ -6,6 +6,66 @@ namespace Fusion.Interop
     
     
     /// <summary>
+    /// Each value equals XNA's Blend, since the managed side casts straight between the two.
+    /// </summary>
+    public enum Blend : int
+    {
+        
+        One = 0,
+        
+        Zero = 1,
+    }
+    
+    public enum BlendFunction : int
+    {
+        
+        Add = 0,
+    }
+    
+    public enum ClearOptions : int
+    {
+        
+        Target = 1,
+        
+        DepthBuffer = 2,
+    }
+    
+    public enum CompareFunction : int
+    {
+        
+        Always = 0,
+        
+        LessEqual = 3,
+    }
+    
+    public enum CullMode : int
+    {
+        
+        None = 0,
+        
+        CullClockwiseFace = 1,
+        
+        CullCounterClockwiseFace = 2,
+    }
+    
+    /// <summary>
+    /// The four parts of a GUID, as the native side passes a class id.
+    /// </summary>
+    [System.Runtime.InteropServices.StructLayoutAttribute(System.Runtime.InteropServices.LayoutKind.Sequential, Pack=4)]
+    public struct GUID
+    {
+        
+        public uint Data1;
+        
+        public ushort Data2;
+        
+        public ushort Data3;
+        
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst=8)]
+        public byte[] Data4;
+    }
+    
+    /// <summary>
     /// Sequential layout with Pack=4 is what the native side reads, so the sixteen fields must stay
     /// in this order with no additions. The struct is 16 floats of 4 bytes, 64 bytes in all, with
     /// no padding.
@@ -282,6 +342,252 @@ namespace Fusion.Interop
         public float x2;
         
         public float x3;
+    }
+    
+    /// <summary>
+    /// Each value equals XNA's Keys.
+    /// </summary>
+    public enum XnaInputKey : int
+    {
+        
+        Back = 8,
+    }
+    
+    /// <summary>
+    /// Each value equals XNA's SurfaceFormat.
+    /// </summary>
+    public enum XnaSurfaceFormat : int
+    {
+        
+        Color = 0,
+    }
+    
+    [GuidAttribute("1428100C-E730-438C-B5E5-2F7B16F7E65F")]
+    [ComImportAttribute()]
+    [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface FusionGame : IFusionGame
+    {
+    }
+    
+    [GuidAttribute("F9AD24AD-6397-4403-A7B1-7E27ED911FF3")]
+    [ComImportAttribute()]
+    [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IAudio
+    {
+        
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void StartOutput();
+        
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void StopOutput();
+    }
+    
+    [GuidAttribute("8D4CB0A1-AD23-4379-9C05-9BF5AB3E96D2")]
+    [ComImportAttribute()]
+    [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IAudioCallback
+    {
+        
+        /// <summary>
+        /// Fills argSize bytes of samples at the pointer.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void Fill([In()] System.IntPtr argBuffer, [In()] int argSize);
+    }
+    
+    [GuidAttribute("3CE6F73E-8142-4A89-B638-F86D9AF56E13")]
+    [ComImportAttribute()]
+    [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IAudioDevice
+    {
+        
+        [return: MarshalAs(UnmanagedType.Interface)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        IAudio OpenAudioOutput([In()] int argChannels, [In()] int argSampleRate, [In()] [MarshalAs(UnmanagedType.Interface)] IAudioCallback argCallback);
+    }
+    
+    [GuidAttribute("EBA0D3B2-9D6D-47D2-8E0F-B3F9F3766ACE")]
+    [ComImportAttribute()]
+    [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IBlendState
+    {
+        [System.Runtime.InteropServices.DispIdAttribute(1610678272)]
+        [ComAliasName("Fusion.Interop.BlendFunction")]
+        BlendFunction AlphaBlendFunction
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [param: In()]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
+        [System.Runtime.InteropServices.DispIdAttribute(1610678274)]
+        [ComAliasName("Fusion.Interop.Blend")]
+        Blend AlphaDestinationBlend
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [param: In()]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
+        [System.Runtime.InteropServices.DispIdAttribute(1610678276)]
+        [ComAliasName("Fusion.Interop.Blend")]
+        Blend AlphaSourceBlend
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [param: In()]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
+        [System.Runtime.InteropServices.DispIdAttribute(1610678278)]
+        [ComAliasName("Fusion.Interop.BlendFunction")]
+        BlendFunction ColorBlendFunction
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [param: In()]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
+        [System.Runtime.InteropServices.DispIdAttribute(1610678280)]
+        XVector4 BlendFactor
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [param: In()]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
+        [System.Runtime.InteropServices.DispIdAttribute(1610678282)]
+        [ComAliasName("Fusion.Interop.Blend")]
+        Blend ColorDestinationBlend
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [param: In()]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
+        [System.Runtime.InteropServices.DispIdAttribute(1610678284)]
+        [ComAliasName("Fusion.Interop.Blend")]
+        Blend ColorSourceBlend
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [param: In()]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+    }
+    
+    [GuidAttribute("9B0E1975-BFB6-4C49-9B5A-42F05FB0278D")]
+    [ComImportAttribute()]
+    [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IDepthStencilState
+    {
+        [System.Runtime.InteropServices.DispIdAttribute(1610678272)]
+        sbyte DepthBufferEnable
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [param: In()]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
+        [System.Runtime.InteropServices.DispIdAttribute(1610678274)]
+        [ComAliasName("Fusion.Interop.CompareFunction")]
+        CompareFunction DepthBufferFunction
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [param: In()]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
+        [System.Runtime.InteropServices.DispIdAttribute(1610678276)]
+        sbyte DepthBufferWriteEnable
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [param: In()]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+    }
+    
+    [GuidAttribute("5991D184-7912-4621-8633-D9219498244F")]
+    [ComImportAttribute()]
+    [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IDeviceInfo
+    {
+        
+        [return: MarshalAs(UnmanagedType.BStr)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        string getOSName();
+        
+        [return: MarshalAs(UnmanagedType.BStr)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        string getOSVersion();
+        
+        [return: MarshalAs(UnmanagedType.BStr)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        string getManufacturer();
+        
+        [return: MarshalAs(UnmanagedType.BStr)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        string getModel();
+        
+        [return: MarshalAs(UnmanagedType.BStr)]
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        string getUniqueId();
+    }
+    
+    /// <summary>
+    /// A loaded shader. The three properties are set as its ShaderOptions ask; Apply makes it the
+    /// effect that IPrimitive.Render draws with.
+    /// </summary>
+    [GuidAttribute("7B548D54-B486-454D-B230-C758D150C5E0")]
+    [ComImportAttribute()]
+    [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
+    public interface IEffect
+    {
+        [System.Runtime.InteropServices.DispIdAttribute(1610678272)]
+        Matrix44 Transform
+        {
+            [param: In()]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
+        [System.Runtime.InteropServices.DispIdAttribute(1610678273)]
+        ITexture2D Texture
+        {
+            [param: In()]
+            [param: MarshalAs(UnmanagedType.Interface)]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
+        [System.Runtime.InteropServices.DispIdAttribute(1610678274)]
+        XVector4 MaterialColor
+        {
+            [param: In()]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void Apply();
     }
     
     /// <summary>

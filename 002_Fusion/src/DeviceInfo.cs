@@ -31,8 +31,8 @@ namespace Fusion
 
 		public string getUniqueId()
 		{
-			// Returns the device id value as a string; a missing value would make ToString throw.
-			return Microsoft.Phone.Info.DeviceExtendedProperties.GetValue("DeviceUniqueId").ToString();
+			// Returns the device id's bytes as hex text.
+			return System.Convert.ToHexString((byte[])Microsoft.Phone.Info.DeviceExtendedProperties.GetValue("DeviceUniqueId"));
 		}
 	}
 }

@@ -180,9 +180,6 @@ namespace Fusion
 			}
 		}
 
-		/// <summary>
-		/// The game receives dt for both of its time arguments; t is not passed on.
-		/// </summary>
 		public void Update(double dt, double t)
 		{
 			updateCounter++;
@@ -225,7 +222,7 @@ namespace Fusion
 			}
 
 
-			game.Update(dt, dt);
+			game.Update(dt, t);
 
 			// Counters for discards, frames and time are reset once a second, so they always cover
 			// about the last second.
@@ -245,7 +242,7 @@ namespace Fusion
 			drawCounter++;
 			drawDtAcc += dt;
 
-			game.Draw(dt, dt);
+			game.Draw(dt, t);
 		}
 		public void Quit()
 		{

@@ -1,0 +1,144 @@
+using System;
+using System.Linq;
+using System.Runtime.InteropServices;
+using Fusion.Interop;
+using Xunit;
+
+namespace Fusion.Tests
+{
+	public class GraphicsDeviceTests
+	{
+		// The engine's side: a vertex of a position and a colour.
+		class PositionColor : IVertexFormat
+		{
+			public VertexDataFormat GetDataFormat(VertexDataType argType) { throw new NotSupportedException(); }
+			public sbyte HasData(VertexDataType argType) { return (sbyte)(argType == VertexDataType.DT_POSITION || argType == VertexDataType.DT_DIFFUSE ? 1 : 0); }
+			public int VertexSize { get { return 16; } }
+			public int Alignment { get { return 4; } }
+		}
+
+		static byte[] Pixels(ITexture2D texture)
+		{
+			byte[] pixels = new byte[texture.Width * texture.Height * 4];
+			texture.Lock(pixels.Length, new XRect { Height = texture.Height, Width = texture.Width });
+			Marshal.Copy(texture.GetMemoryBuffer(), pixels, 0, pixels.Length);
+			texture.Unlock();
+			return pixels;
+		}
+
+		static byte[] CapturedPixel(GraphicsDeviceProxy proxy, int x, int y)
+		{
+			return Pixels(proxy.Capture()).Skip((y * proxy.Width + x) * 4).Take(4).ToArray();
+		}
+
+		[Fact]
+		public void EqualStateSettingsShareOneXnaStateThatFlushPutsOnTheDevice()
+		{
+			Gpu.Run(device =>
+			{
+				GraphicsDeviceProxy proxy = new GraphicsDeviceProxy(device), other = new GraphicsDeviceProxy(device);
+				foreach (GraphicsDeviceProxy p in new[] { proxy, other })
+				{
+					p.GetRasterizerState().CullMode = CullMode.CullClockwiseFace;
+					p.GetBlendState().ColorSourceBlend = Blend.One;
+					p.GetDepthStencilState().DepthBufferFunction = CompareFunction.LessEqual;
+				}
+				Func<GraphicsDeviceProxy, object[]> flushed = p =>
+				{
+					p.FlushState();
+					return new object[] { device.RasterizerState, device.BlendState, device.DepthStencilState };
+				};
+				object[] states = flushed(proxy);
+
+				Assert.Equal(states, flushed(other));
+				Assert.DoesNotContain(flushed(new GraphicsDeviceProxy(device)), states.Contains);
+				Assert.Equal(Microsoft.Xna.Framework.Graphics.CullMode.CullClockwiseFace, ((Microsoft.Xna.Framework.Graphics.RasterizerState)states[0]).CullMode);
+				Assert.Equal(Microsoft.Xna.Framework.Graphics.Blend.One, ((Microsoft.Xna.Framework.Graphics.BlendState)states[1]).ColorSourceBlend);
+				Assert.Equal(Microsoft.Xna.Framework.Graphics.CompareFunction.LessEqual, ((Microsoft.Xna.Framework.Graphics.DepthStencilState)states[2]).DepthBufferFunction);
+			});
+		}
+
+		[Fact]
+		public void PrimitiveWrittenThroughPointersRendersWithTheLoadedShader()
+		{
+			Gpu.Run(device =>
+			{
+				GraphicsDeviceProxy proxy = new GraphicsDeviceProxy(device);
+				proxy.Clear(ClearOptions.Target, new XVector4 { x3 = 1 }, 1, 0);
+
+				// a fan over the right half of the screen, in pixels
+				IPrimitive fan = proxy.AllocatePrimitive(new PositionColor(), PrimType.PRIM_TRIFAN, 4, 0);
+				fan.Lock();
+				IntPtr position = fan.GetVertexPtr(VertexDataType.DT_POSITION, out int pitch);
+				IntPtr colour = fan.GetVertexPtr(VertexDataType.DT_DIFFUSE, out pitch);
+				float[] corners = { proxy.Width / 2, 0, proxy.Width, 0, proxy.Width, proxy.Height, proxy.Width / 2, proxy.Height };
+				for (int i = 0; i < 4; i++)
+				{
+					Marshal.Copy(new[] { corners[2 * i], corners[2 * i + 1], 0f }, 0, position + i * pitch, 3);
+					Marshal.WriteInt32(colour + i * pitch, unchecked((int)0xFF0000FF));
+				}
+				fan.Unlock();
+
+				IEffect effect = proxy.LoadShader("flat", ShaderOptions.Doublesided | ShaderOptions.NoDepth, Blend.One, Blend.Zero);
+				effect.Transform = new Matrix44 { M11 = 2f / proxy.Width, M22 = -2f / proxy.Height, M33 = 1, M41 = -1, M42 = 1, M44 = 1 };
+				effect.Apply();
+				fan.Render(0, 4);
+
+				Assert.Equal(new byte[] { 255, 0, 0, 255 }, CapturedPixel(proxy, proxy.Width * 3 / 4, proxy.Height / 2));
+				Assert.Equal(new byte[] { 0, 0, 0, 255 }, CapturedPixel(proxy, proxy.Width / 4, proxy.Height / 2));
+
+				// the vertex buffer holds 4096: the second upload of 3000 wraps
+				CircularDynamicVertexBuffer.DiscardCounter = 0;
+				IPrimitive points = proxy.AllocatePrimitive(new PositionColor(), PrimType.PRIM_POINT, 3000, 0);
+				points.Render(0, 3000);
+				Assert.Equal(0, CircularDynamicVertexBuffer.DiscardCounter);
+				points.Render(0, 3000);
+				Assert.Equal(1, CircularDynamicVertexBuffer.DiscardCounter);
+			});
+		}
+
+		[Fact]
+		public void TextureLockBlitAndLockAgainReturnsTheBytes()
+		{
+			Gpu.Run(device =>
+			{
+				ITexture2D texture = new GraphicsDeviceProxy(device).CreateTexture(4, 2, 0, XnaSurfaceFormat.Color, 32);
+				XRect all = new XRect { Height = 2, Width = 4 };
+				byte[] written = Enumerable.Range(0, 32).Select(i => (byte)(i * 7)).ToArray();
+				texture.Lock(written.Length, all);
+				Marshal.Copy(written, 0, texture.GetMemoryBuffer(), written.Length);
+				texture.BlitMemoryBuffer(all, 0);
+				texture.Unlock();
+
+				Assert.Equal(written, Pixels(texture));
+			});
+		}
+
+		[Fact]
+		public void ScissorRectAndViewportKeepEachField()
+		{
+			Gpu.Run(device =>
+			{
+				GraphicsDeviceProxy proxy = new GraphicsDeviceProxy(device);
+				XRect full = proxy.Viewport;
+				XRect rect = new XRect { Height = 40, Width = 30, X = 20, Y = 10 };
+				proxy.ScissorRect = rect;
+				proxy.Viewport = rect;
+				Assert.Equal(rect, proxy.ScissorRect);
+				Assert.Equal(rect, proxy.Viewport);
+				proxy.Viewport = full;
+			});
+		}
+
+		[Fact]
+		public void ClearColourReadsBack()
+		{
+			Gpu.Run(device =>
+			{
+				GraphicsDeviceProxy proxy = new GraphicsDeviceProxy(device);
+				proxy.Clear(ClearOptions.Target, new XVector4 { x1 = 1, x3 = 1 }, 1, 0);
+				Assert.Equal(new byte[] { 0, 255, 0, 255 }, CapturedPixel(proxy, 5, 5));
+			});
+		}
+	}
+}
