@@ -8,14 +8,18 @@ namespace Fusion.Tests
 {
 	public class GraphicsDeviceTests
 	{
-		// The engine's side: a vertex of a position and a colour.
-		class PositionColor : IVertexFormat
+		// The engine's side: a vertex format with the data types given.
+		class Format : IVertexFormat
 		{
+			readonly VertexDataType[] types;
+			public Format(params VertexDataType[] types) { this.types = types; }
 			public VertexDataFormat GetDataFormat(VertexDataType argType) { throw new NotSupportedException(); }
-			public sbyte HasData(VertexDataType argType) { return (sbyte)(argType == VertexDataType.DT_POSITION || argType == VertexDataType.DT_DIFFUSE ? 1 : 0); }
-			public int VertexSize { get { return 16; } }
-			public int Alignment { get { return 4; } }
+			public sbyte HasData(VertexDataType argType) { return (sbyte)(types.Contains(argType) ? 1 : 0); }
+			public int VertexSize { get { throw new NotSupportedException(); } }
+			public int Alignment { get { throw new NotSupportedException(); } }
 		}
+
+		static readonly Format PositionColor = new Format(VertexDataType.DT_POSITION, VertexDataType.DT_DIFFUSE);
 
 		static byte[] Pixels(ITexture2D texture)
 		{
@@ -67,7 +71,7 @@ namespace Fusion.Tests
 				proxy.Clear(ClearOptions.Target, new XVector4 { x3 = 1 }, 1, 0);
 
 				// a fan over the right half of the screen, in pixels
-				IPrimitive fan = proxy.AllocatePrimitive(new PositionColor(), PrimType.PRIM_TRIFAN, 4, 0);
+				IPrimitive fan = proxy.AllocatePrimitive(PositionColor, PrimType.PRIM_TRIFAN, 4, 0);
 				fan.Lock();
 				IntPtr position = fan.GetVertexPtr(VertexDataType.DT_POSITION, out int pitch);
 				IntPtr colour = fan.GetVertexPtr(VertexDataType.DT_DIFFUSE, out pitch);
@@ -84,16 +88,46 @@ namespace Fusion.Tests
 				effect.Apply();
 				fan.Render(0, 4);
 
-				Assert.Equal(new byte[] { 255, 0, 0, 255 }, CapturedPixel(proxy, proxy.Width * 3 / 4, proxy.Height / 2));
+				Assert.Equal(new byte[] { 255, 0, 0, 255 }, CapturedPixel(proxy, proxy.Width * 5 / 8, proxy.Height * 3 / 4));
 				Assert.Equal(new byte[] { 0, 0, 0, 255 }, CapturedPixel(proxy, proxy.Width / 4, proxy.Height / 2));
 
 				// the vertex buffer holds 4096: the second upload of 3000 wraps
 				CircularDynamicVertexBuffer.DiscardCounter = 0;
-				IPrimitive points = proxy.AllocatePrimitive(new PositionColor(), PrimType.PRIM_POINT, 3000, 0);
+				IPrimitive points = proxy.AllocatePrimitive(PositionColor, PrimType.PRIM_POINT, 3000, 0);
 				points.Render(0, 3000);
 				Assert.Equal(0, CircularDynamicVertexBuffer.DiscardCounter);
 				points.Render(0, 3000);
 				Assert.Equal(1, CircularDynamicVertexBuffer.DiscardCounter);
+			});
+		}
+
+		[Fact]
+		public void IndexedSpriteDrawsIntoARenderTargetInTheMaterialColour()
+		{
+			Gpu.Run(device =>
+			{
+				GraphicsDeviceProxy proxy = new GraphicsDeviceProxy(device);
+				ITexture2D target = proxy.CreateRenderTarget(8, 8, 0, XnaSurfaceFormat.Color);
+				proxy.SetRenderTarget(target);
+				proxy.Clear(ClearOptions.Target, new XVector4 { x3 = 1 }, 1, 0);
+
+				// vertex 0 is not indexed: the sprite is vertices 1 to 4, over the whole target
+				IPrimitive sprite = proxy.AllocatePrimitive(new Format(VertexDataType.DT_POSITION), PrimType.PRIM_SPRITE, 5, 4);
+				sprite.Lock();
+				IntPtr position = sprite.GetVertexPtr(VertexDataType.DT_POSITION, out int pitch);
+				Assert.Equal(IntPtr.Zero, sprite.GetVertexPtr(VertexDataType.DT_DIFFUSE, out pitch));
+				Marshal.Copy(new float[] { 0, 0, 0, -1, 1, 0, 1, 1, 0, 1, -1, 0, -1, -1, 0 }, 0, position, 15);
+				Marshal.Copy(new short[] { 1, 2, 3, 4 }, 0, sprite.GetIndexPtr(out int indexSize), 4);
+				sprite.Unlock();
+				Assert.Equal(2, indexSize);
+
+				IEffect effect = proxy.LoadShader("tint", ShaderOptions.Doublesided | ShaderOptions.NoDepth | ShaderOptions.MaterialColor, Blend.One, Blend.Zero);
+				effect.MaterialColor = new XVector4 { x2 = 1, x3 = 1 };
+				effect.Apply();
+				sprite.Render(0, 4);
+				proxy.SetRenderTarget(null);
+
+				Assert.All(Pixels(target).Chunk(4), pixel => Assert.Equal(new byte[] { 0, 0, 255, 255 }, pixel));
 			});
 		}
 

@@ -18,22 +18,16 @@ namespace Fusion.Interop
     
     public enum BlendFunction : int
     {
-        
-        Add = 0,
     }
     
     public enum ClearOptions : int
     {
         
         Target = 1,
-        
-        DepthBuffer = 2,
     }
     
     public enum CompareFunction : int
     {
-        
-        Always = 0,
         
         LessEqual = 3,
     }
@@ -44,8 +38,6 @@ namespace Fusion.Interop
         None = 0,
         
         CullClockwiseFace = 1,
-        
-        CullCounterClockwiseFace = 2,
     }
     
     /// <summary>
