@@ -53,7 +53,7 @@ namespace Fusion
 		{
 			set
 			{
-				Texture2D texture = ((Texture2DProxy)value).Texture;
+				Texture2D texture = value == null ? null : ((Texture2DProxy)value).Texture;
 				if (effect is BasicEffect basic)
 				{
 					basic.Texture = texture;
