@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Threading;
 using Fusion.Interop;
 using Xunit;
 
@@ -44,7 +45,7 @@ namespace Fusion.Tests
 				foreach (GraphicsDeviceProxy p in new[] { proxy, other })
 				{
 					p.GetRasterizerState().CullMode = CullMode.CullClockwiseFace;
-					p.GetBlendState().ColorSourceBlend = Blend.One;
+					p.GetBlendState().ColorDestinationBlend = Blend.One;
 					p.GetDepthStencilState().DepthBufferFunction = CompareFunction.LessEqual;
 				}
 				Func<GraphicsDeviceProxy, object[]> flushed = p =>
@@ -55,9 +56,13 @@ namespace Fusion.Tests
 				object[] states = flushed(proxy);
 
 				Assert.Equal(states, flushed(other));
-				Assert.DoesNotContain(flushed(new GraphicsDeviceProxy(device)), states.Contains);
+				object[] fresh = flushed(new GraphicsDeviceProxy(device));
+				Assert.DoesNotContain(fresh, states.Contains);
+				// a fresh blend state is opaque
+				Assert.Equal(Microsoft.Xna.Framework.Graphics.Blend.One, ((Microsoft.Xna.Framework.Graphics.BlendState)fresh[1]).ColorSourceBlend);
+				Assert.Equal(Microsoft.Xna.Framework.Graphics.Blend.Zero, ((Microsoft.Xna.Framework.Graphics.BlendState)fresh[1]).ColorDestinationBlend);
 				Assert.Equal(Microsoft.Xna.Framework.Graphics.CullMode.CullClockwiseFace, ((Microsoft.Xna.Framework.Graphics.RasterizerState)states[0]).CullMode);
-				Assert.Equal(Microsoft.Xna.Framework.Graphics.Blend.One, ((Microsoft.Xna.Framework.Graphics.BlendState)states[1]).ColorSourceBlend);
+				Assert.Equal(Microsoft.Xna.Framework.Graphics.Blend.One, ((Microsoft.Xna.Framework.Graphics.BlendState)states[1]).ColorDestinationBlend);
 				Assert.Equal(Microsoft.Xna.Framework.Graphics.CompareFunction.LessEqual, ((Microsoft.Xna.Framework.Graphics.DepthStencilState)states[2]).DepthBufferFunction);
 			});
 		}
@@ -98,6 +103,37 @@ namespace Fusion.Tests
 				Assert.Equal(0, CircularDynamicVertexBuffer.DiscardCounter);
 				points.Render(0, 3000);
 				Assert.Equal(1, CircularDynamicVertexBuffer.DiscardCounter);
+			});
+		}
+
+		[Fact]
+		public void PrimitiveLockedFromTwoThreadsAtOnceStaysPinned()
+		{
+			Gpu.Run(device =>
+			{
+				IPrimitive primitive = new GraphicsDeviceProxy(device).AllocatePrimitive(PositionColor, PrimType.PRIM_POINT, 1, 1);
+				Exception failure = null;
+				ThreadStart lockAndRead = () =>
+				{
+					try
+					{
+						for (int i = 0; i < 1000000 && failure == null; i++)
+						{
+							primitive.Lock();
+							primitive.GetIndexPtr(out int indexSize);
+							primitive.Unlock();
+						}
+					}
+					catch (Exception e)
+					{
+						failure = e;
+					}
+				};
+				Thread other = new Thread(lockAndRead);
+				other.Start();
+				lockAndRead();
+				other.Join();
+				Assert.Null(failure);
 			});
 		}
 

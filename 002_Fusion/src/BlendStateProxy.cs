@@ -35,13 +35,13 @@ namespace Fusion
 		}
 
 		/// <summary>
-		/// Defaults the blend to destination One and source Zero, unless later changed.
+		/// Defaults the blend to source One and destination Zero (opaque), unless later changed.
 		/// </summary>
 		public BlendStateProxy()
 		{
 			// adjust defaults
-			AlphaDestinationBlend = Blend.One;
-			AlphaSourceBlend = Blend.Zero;
+			AlphaDestinationBlend = Blend.Zero;
+			AlphaSourceBlend = Blend.One;
 		}
 
 		/// <summary>

@@ -105,36 +105,39 @@ namespace Fusion
 		}
 
 		/// <summary>
-		/// Lock calls nest: the counter counts them and only one pinning handle is ever kept.
+		/// Lock calls nest: the counter counts them and only one pinning handle is ever kept. Lock
+		/// and Unlock hold the array's monitor, so the count and the handle change together.
 		/// </summary>
 		public override void Lock()
 		{
-			int wasLocked = Interlocked.Increment(ref locked);
-			if (wasLocked == 1) // just locked
+			lock (data)
 			{
-				GCHandle newHandle = GCHandle.Alloc(data, GCHandleType.Pinned);
-				// Only the first handle stored wins; a handle that loses the race is freed at once
-				// so no array stays pinned twice.
-				if (Interlocked.CompareExchange(ref handle, newHandle, null) != null)
-				{
-					newHandle.Free(); // another thread has pinned it while we attempted to assign handle
-				}
-			}
-			else // SMP correctness - first-to-cache-wins
-			{
-				// A second locker may arrive before the first has stored the handle, so it checks
-				// again and pins itself if needed.
-				Thread.MemoryBarrier(); // ensure not stale 
-				if (handle != null) // someone else cached handle
-				{
-					// just use the current handle, without pinning yet another object
-				}
-				else
+				int wasLocked = Interlocked.Increment(ref locked);
+				if (wasLocked == 1) // just locked
 				{
 					GCHandle newHandle = GCHandle.Alloc(data, GCHandleType.Pinned);
+					// Only the first handle stored wins; a handle that loses the race is freed at once
+					// so no array stays pinned twice.
 					if (Interlocked.CompareExchange(ref handle, newHandle, null) != null)
 					{
 						newHandle.Free(); // another thread has pinned it while we attempted to assign handle
+					}
+				}
+				else // SMP correctness - first-to-cache-wins
+				{
+					// A later locker uses the handle that the first stored, and pins only if none is there.
+					Thread.MemoryBarrier(); // ensure not stale 
+					if (handle != null) // someone else cached handle
+					{
+						// just use the current handle, without pinning yet another object
+					}
+					else
+					{
+						GCHandle newHandle = GCHandle.Alloc(data, GCHandleType.Pinned);
+						if (Interlocked.CompareExchange(ref handle, newHandle, null) != null)
+						{
+							newHandle.Free(); // another thread has pinned it while we attempted to assign handle
+						}
 					}
 				}
 			}
@@ -146,24 +149,25 @@ namespace Fusion
 		/// </summary>
 		public override void	Unlock()
 		{
-			// avoid torn handle value
-			object currentHandle = handle;
-			Thread.MemoryBarrier();
-
-			int wasLocked = Interlocked.Decrement(ref locked);
-			if (wasLocked == 0) // just unlocked
+			lock (data)
 			{
-				// Clears the handle only if it is still the one read above, so a handle stored by
-				// a newer Lock is not freed.
-				if (Interlocked.CompareExchange(ref handle, null, currentHandle) != currentHandle)
-				{
-					return; // someone snuck in a rewrote the handle
-				}
+				// avoid torn handle value
+				object currentHandle = handle;
+				Thread.MemoryBarrier();
 
-				((GCHandle)currentHandle).Free();
+				int wasLocked = Interlocked.Decrement(ref locked);
+				if (wasLocked == 0) // just unlocked
+				{
+					// Clears the handle only if it is still the one read above, so a handle stored by
+					// a newer Lock is not freed.
+					if (Interlocked.CompareExchange(ref handle, null, currentHandle) != currentHandle)
+					{
+						return; // someone snuck in a rewrote the handle
+					}
+
+					((GCHandle)currentHandle).Free();
+				}
 			}
-			// no SMP handling is performed on counter drop to zero
-			// it means someone locked this buffer while another thread unlocks it
 		}
 
 		T[]				data;

@@ -15,7 +15,15 @@ namespace Fusion
 		public FileInputStream(string path)
 		{
 			m_file = IsolatedStorageFile.GetUserStoreForApplication();
-			m_stream = m_file.OpenFile(path, FileMode.Open, FileAccess.Read);
+			try
+			{
+				m_stream = m_file.OpenFile(path, FileMode.Open, FileAccess.Read);
+			}
+			catch
+			{
+				m_file.Dispose();
+				throw;
+			}
 		}
 
 		public void Dispose()

@@ -15,8 +15,16 @@ namespace Fusion
 		public FileOutputStream(string path)
 		{
 			m_file = IsolatedStorageFile.GetUserStoreForApplication();
-			// CreateFile replaces any existing file at this path.
-			m_stream = m_file.CreateFile(path);
+			try
+			{
+				// CreateFile replaces any existing file at this path.
+				m_stream = m_file.CreateFile(path);
+			}
+			catch
+			{
+				m_file.Dispose();
+				throw;
+			}
 
 			if (m_stream == null)
 			{
