@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework.Graphics;
 using Fusion.Interop;
-using XFusion = Fusion;
 using Blend = Fusion.Interop.Blend;
 using BlendFunction = Fusion.Interop.BlendFunction;
 
@@ -53,7 +52,7 @@ namespace Fusion
 			{
 				if (!cache.ContainsKey(data))
 				{
-					XVector4 BlendFactorAsXNA = BlendFactor;
+					XVector4 blendFactor = BlendFactor;
 
 					cache.Add(
 						data,
@@ -67,7 +66,7 @@ namespace Fusion
 							ColorDestinationBlend = (Microsoft.Xna.Framework.Graphics.Blend)ColorDestinationBlend,
 							ColorSourceBlend = (Microsoft.Xna.Framework.Graphics.Blend)ColorSourceBlend,
 
-							BlendFactor				= new Microsoft.Xna.Framework.Color(Fusion.Convert.Apply(ref BlendFactorAsXNA))
+							BlendFactor				= new Microsoft.Xna.Framework.Color(Fusion.Convert.Apply(ref blendFactor))
 						});
 				}
 				return cache[data];

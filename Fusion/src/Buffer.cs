@@ -112,8 +112,8 @@ namespace Fusion
 		{
 			lock (data)
 			{
-				int wasLocked = Interlocked.Increment(ref locked);
-				if (wasLocked == 1) // just locked
+				int lockCount = Interlocked.Increment(ref locked);
+				if (lockCount == 1) // just locked
 				{
 					GCHandle newHandle = GCHandle.Alloc(data, GCHandleType.Pinned);
 					// Only the first handle stored wins; a handle that loses the race is freed at once
@@ -155,8 +155,8 @@ namespace Fusion
 				object currentHandle = handle;
 				Thread.MemoryBarrier();
 
-				int wasLocked = Interlocked.Decrement(ref locked);
-				if (wasLocked == 0) // just unlocked
+				int lockCount = Interlocked.Decrement(ref locked);
+				if (lockCount == 0) // just unlocked
 				{
 					// Clears the handle only if it is still the one read above, so a handle stored by
 					// a newer Lock is not freed.

@@ -25,7 +25,7 @@ namespace Fusion {
 			{
 				FlurryWP7SDK.Api.StartSession (apiKey);
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
 				// we don't want to kill the game because of analytics
 				//for now ignore any error with the flurry calls
@@ -41,7 +41,7 @@ namespace Fusion {
 			{ 
 				FlurryWP7SDK.Api.EndSession ();
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
 				//for now ignore any error with the flurry calls
 			}
@@ -71,13 +71,13 @@ namespace Fusion {
 				for(int i = 0 ; i < size ; i ++)
 				{
 					// Sizes go in as capacity and come back as the number of characters written.
-					int tSize = BKey.Length;
-					int vSize = BVal.Length;
-					list.get (i, BKey.Pointer, ref tSize, BVal.Pointer, ref vSize); 
-					parameters.Add (new FlurryWP7SDK.Models.Parameter (new String(BKey.Data, 0, tSize) , new String(BVal.Data, 0, vSize)));
+					int keySize = BKey.Length;
+					int valueSize = BVal.Length;
+					list.get (i, BKey.Pointer, ref keySize, BVal.Pointer, ref valueSize); 
+					parameters.Add (new FlurryWP7SDK.Models.Parameter (new String(BKey.Data, 0, keySize) , new String(BVal.Data, 0, valueSize)));
 				}
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
 				//for now ignore any error with the flurry calls
 			}
@@ -94,7 +94,7 @@ namespace Fusion {
 				// Sends whatever parameters were read, even if reading stopped partway.
 				FlurryWP7SDK.Api.LogEvent (eventName, parameters);
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
 				//for now ignore any error with the flurry calls
 			}

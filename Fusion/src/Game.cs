@@ -255,8 +255,7 @@ namespace Fusion
 		public void SetKeyDown(Microsoft.Xna.Framework.Input.Keys key, bool down)
 		{
 			// Assumes both key enums use the same numeric values.
-			XnaInputKey input = (XnaInputKey)key;
-			game.SetKeyDown(input, System.Convert.ToSByte(down));
+			game.SetKeyDown((XnaInputKey)key, System.Convert.ToSByte(down));
 		}
 
 		public void activate()

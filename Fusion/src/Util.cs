@@ -43,19 +43,19 @@ namespace Fusion
 			return l.x0 == r.x0 && l.x1 == r.x1 && l.x2 == r.x2 && l.x3 == r.x3;
 		}
 
-		public static int Hash(XVector2 BlendFactor)
+		public static int Hash(XVector2 vector)
 		{
-			return Fusion.Convert.Apply(ref BlendFactor).GetHashCode();
+			return Fusion.Convert.Apply(ref vector).GetHashCode();
 		}
 
-		public static int Hash(XVector3 BlendFactor)
+		public static int Hash(XVector3 vector)
 		{
-			return Fusion.Convert.Apply(ref BlendFactor).GetHashCode();
+			return Fusion.Convert.Apply(ref vector).GetHashCode();
 		}
 
-		public static int Hash(XVector4 BlendFactor)
+		public static int Hash(XVector4 vector)
 		{
-			return Fusion.Convert.Apply(ref BlendFactor).GetHashCode();
+			return Fusion.Convert.Apply(ref vector).GetHashCode();
 		}
 
 		/// <summary>
